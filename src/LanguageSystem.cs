@@ -1,0 +1,90 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+public class LanguageSystem : MonoBehaviour {
+	private string[] LinesS;
+	List<string> Languages= new List<string>();
+	List<string> Lines= new List<string>();
+	List<int> Ranking = new List<int>();
+	static int WordCount= 34;
+	int d1;
+	int d2;
+	string NewWord;
+	string availableLang;
+	string LangSystemPath= "LanguageSystem";
+
+	void Awake(){
+		// The text asset must be named "LanguageSystem" and sit in a Resources folder, otherwise
+		// txtAsset is null.
+		TextAsset txtAsset = Resources.Load(LangSystemPath) as TextAsset;
+		LinesS= txtAsset.text.Split('\n');
+
+		foreach(string S in LinesS){
+			Lines.Add(S.ToString());
+		}
+
+		string Content= txtAsset.text;
+		// Matches two- or three-character tags such as "<en>". Their inner text becomes a language
+		// code.
+		string Pattern= "<..?.>";
+		Regex rx= new Regex(Pattern);
+		MatchCollection Matches=  rx.Matches(Content);
+		foreach(Match mat in Matches){
+			string mv= mat.Value;
+			mv= mv.Replace("<", string.Empty);
+			mv= mv.Replace(">", string.Empty);
+			Languages.Add(mv);
+		}
+
+		for(int i=0; i< Languages.Count; i++){
+			foreach(string item in Lines){
+				if(item.Contains("<" + Languages[i] + ">")){
+					Ranking.Add(Lines.IndexOf(item));
+				}
+			}
+
+		}
+
+		Init ();
+	}
+
+	void Init(){
+		availableLang = PlayerPrefs.GetString( "selectedLang");
+
+		foreach(string item in Languages){
+			if(item == availableLang){
+				// Each language block is assumed to take WordCount + 2 lines. For example, index 1
+				// gives d1 = 36 and d2 = 71, and a matched line is used only when its index falls
+				// strictly between them.
+				d1= Languages.IndexOf(item) * (WordCount + 2);
+				d2= d1 + WordCount + 1;
+			}
+		}
+	}
+
+	public string takeData(string word){
+		Init ();
+		foreach(string item in Lines){
+			if(item.Contains("[" + word + "]")){
+				CalculateData(word);
+			}
+		}
+		// Returns the last found word. If no line matches, it returns the previous call's result.
+		return NewWord;
+	}
+
+	void CalculateData(string value){
+		foreach(string item in Lines){
+			if(item.Contains("[" + value + "]")){
+				int val= Lines.IndexOf(item);
+				if(val > d1 && val < d2){
+					string tx= Lines[val];
+					// Takes the text between the first and last double quote on the line.
+					string tx1= tx.Substring(tx.IndexOf("\"") + 1, tx.LastIndexOf("\"") - tx.IndexOf("\"") - 1);
+					NewWord=tx1;
+				}
+			}
+		}
+	}
+}
