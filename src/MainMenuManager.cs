@@ -927,7 +927,7 @@ public class MainMenuManager : MonoBehaviour
         form.AddField("action", "LevelUpdate");
         form.AddField("id", (PlayerPrefs.GetString("id")));
         form.AddField("Level", LevelX);
-        string url = string.Empty;
+        string url = "NetworkDataHandler";
         WWW www = new WWW(url, form);
         yield return www;
     }

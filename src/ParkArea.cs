@@ -38,6 +38,8 @@ public class ParkArea : MonoBehaviour {
 			time = time + Time.deltaTime;
 		}
 
+		ArrowAnimation ();
+
 		// The player is looked up lazily from the camera, because the car may not exist yet at
 		// Start.
 		if (Player) {
