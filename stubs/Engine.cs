@@ -150,21 +150,20 @@ namespace UnityEngine
 				Send (b, "Start");
 			}
 			foreach (MonoBehaviour b in Behaviours ().ToList ()) {
-				if (b && b.gameObject.activeInHierarchy) {
+				if (b.gameObject.activeInHierarchy) {
 					Send (b, "Update");
 				}
 			}
 			Triggers ();
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> r in routines.ToList ()) {
 				object wait = r.Value.Current;
-				if (!r.Key || (wait is WaitForSeconds && Time.time < ((WaitForSeconds)wait).until)) {
+				if (wait is WaitForSeconds && Time.time < ((WaitForSeconds)wait).until) {
 					continue;
 				}
 				if (!Step (r.Value)) {
 					routines.Remove (r);
 				}
 			}
-			routines.RemoveAll (r => !r.Key);
 			Input.held = KeyCode.None;
 		}
 
