@@ -36,8 +36,7 @@ public class GameManager : MonoBehaviour {
 		AdmobPlugin.CreateInterstitial ("ca-app-pub-0000000000000000/0000000000", false);
 
 		// The preference key counts from 1, so "Truck" + i + "isSelected" picks Trucks[i - 1].
-		// With i = 0, a set flag would index -1 and throw.
-		for (int i = 0; i < 6; i++) {
+		for (int i = 1; i <= 6; i++) {
 			if (PlayerPrefs.GetInt ("Truck" + i + "isSelected") == 1) {
 				Trucks [i - 1].SetActive (true);
 				Camera.playerCar = Trucks [i - 1].transform;
@@ -111,6 +110,7 @@ public class GameManager : MonoBehaviour {
 	void Update () {
 
 		if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape)){
+			Time.timeScale = 1;
 			Application.LoadLevel ("MainMenu");
 			return;
 		}
@@ -121,12 +121,12 @@ public class GameManager : MonoBehaviour {
 				if(!HornAudioSorce.isPlaying){
 					HornAudioSorce.loop= true;
 					HornAudioSorce.Play();
-					// Clearing lock1 lets release start one fade. The coroutine sets it again
-					// after its first step.
+					// Clearing lock1 lets release start one fade; release sets it again.
 					lock1 = false;
 				}
 			}else{
 				if (!lock1) {
+					lock1 = true;
 					StartCoroutine (muteHornAudio ());
 				}
 			}

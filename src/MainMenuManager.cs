@@ -249,8 +249,11 @@ public class MainMenuManager : MonoBehaviour
         StartCoroutine(CloseWindow("Close", Menu.GetComponent<CanvasGroup>()));
         StartCoroutine(CloseWindow("Open", Garage.GetComponent<CanvasGroup>()));
         // TruckOrder starts at 0 so that the "Right" call below steps it to 1. That call shows
-        // truck 1 and starts the move to CameraPositions[0].
+        // truck 1 and starts the move to CameraPositions[0]. A move still running is stopped
+        // first, so that call is never ignored.
         TruckOrder = 0;
+        prevention = false;
+        CamPos2 = CamPos3 = CamPos4 = CamPos5 = CamPos6 = false;
         DirectionButtons("Right");
         RefreshGarageButtons();
         CamPos1 = true;
@@ -914,10 +917,13 @@ public class MainMenuManager : MonoBehaviour
         string url = "NetworkDataHandler";
         WWW www = new WWW(url, form);
         yield return www;
-        // Whatever the server returns is stored as the id, and the registered flag is set after
-        // any completed request. As a result, this request is made only until the first response.
-        PlayerPrefs.SetString("id", www.text);
-        PlayerPrefs.SetInt("kullaniciKaydedildi", 1);
+        // The id is stored and the registered flag set only after a request without error, so a
+        // failed one is made again at the next menu start.
+        if (string.IsNullOrEmpty(www.error))
+        {
+            PlayerPrefs.SetString("id", www.text);
+            PlayerPrefs.SetInt("kullaniciKaydedildi", 1);
+        }
     }
 
     private IEnumerator LevelGuncelle(string LevelX)

@@ -65,13 +65,16 @@ namespace UnityEngine
 	/// <summary>Done at once: the url NetworkDataHandler reaches the game's server, any other fails.</summary>
 	public class WWW
 	{
+		// Only a test sets it: the device has no network, so every url fails.
+		internal static bool offline;
+
 		public string text { get; private set; }
 		public string error { get; private set; }
 
 		public WWW (string url, WWWForm form)
 		{
 			text = "";
-			if (url == "NetworkDataHandler") {
+			if (url == "NetworkDataHandler" && !offline) {
 				text = NetworkDataHandler.Answer (form.fields);
 			} else {
 				error = "Cannot resolve destination host";

@@ -29,6 +29,10 @@ public class LevelTests : GameTest
 			Assert.Equal ("Truck" + truck, Get<GameManager> ("GameManager").Camera.playerCar.name);
 			Assert.Single (Enumerable.Range (1, 6), n => Shown ("Truck" + n));
 		}
+		Select (0);
+		PlayerPrefs.SetInt ("Truck6isSelected", 1);
+		Run ("click GameManager PauseB restart", "wait 0.1");
+		Assert.Equal ("Truck6", Get<GameManager> ("GameManager").Camera.playerCar.name);
 	}
 
 	[Fact]
@@ -57,8 +61,9 @@ public class LevelTests : GameTest
 		Run ("click GameManager MainMenuButton");
 		Assert.Equal (0, Application.loadedLevel);
 		Play (3);
-		Run ("key Escape", "wait 0.1");
+		Run ("click GameManager PauseB open", "key Escape", "wait 0.1");
 		Assert.Equal (0, Application.loadedLevel);
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]

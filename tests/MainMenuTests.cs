@@ -237,6 +237,13 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void TheServerRegistersThePlayerThenHearsTheCount ()
 	{
+		// A first launch with no network stores nothing, so the next launch registers.
+		PlayerPrefs.DeleteAll ();
+		WWW.offline = true;
+		Launch ();
+		WWW.offline = false;
+		Assert.Equal (0, PlayerPrefs.GetInt ("kullaniciKaydedildi"));
+		Launch ();
 		Run ("wait 0.1");
 		string id = PlayerPrefs.GetString ("id");
 		Assert.NotEqual ("", id);
