@@ -19,16 +19,16 @@ public class GameManager : MonoBehaviour {
 
 	void Awake(){
 		// Rotates slots 2..5 so that 2 gets old 3, 3 gets old 4, 4 gets old 5, and 5 gets old 2.
-		// The transforms are read first because each write overwrites a slot a later line still
+		// The entries are read first because each write overwrites a slot a later line still
 		// needs. Requires at least six entries.
-		Transform tran = Trucks [2].transform;
-		Transform tran1 = Trucks [3].transform;
-		Transform tran2 = Trucks [4].transform;
-		Transform tran3 = Trucks [5].transform;
-		Trucks [5] = tran.gameObject;
-		Trucks [4] = tran3.gameObject;
-		Trucks [3] = tran2.gameObject;
-		Trucks [2] = tran1.gameObject;
+		GameObject third = Trucks [2];
+		GameObject fourth = Trucks [3];
+		GameObject fifth = Trucks [4];
+		GameObject sixth = Trucks [5];
+		Trucks [5] = third;
+		Trucks [4] = sixth;
+		Trucks [3] = fifth;
+		Trucks [2] = fourth;
 	}
 
 	void Start(){
