@@ -13,7 +13,7 @@ public class GameManager : MonoBehaviour {
 	public GameObject PlayerUI;
 	public bool isStart= false;
 	public GameObject ReadsBuss;
-	private bool lock1=true;
+	private bool hornReleased=true;
 
 	public List<GameObject> Trucks = new List<GameObject>();
 
@@ -121,12 +121,12 @@ public class GameManager : MonoBehaviour {
 				if(!HornAudioSorce.isPlaying){
 					HornAudioSorce.loop= true;
 					HornAudioSorce.Play();
-					// Clearing lock1 lets release start one fade; release sets it again.
-					lock1 = false;
+					// Clearing hornReleased lets release start one fade; release sets it again.
+					hornReleased = false;
 				}
 			}else{
-				if (!lock1) {
-					lock1 = true;
+				if (!hornReleased) {
+					hornReleased = true;
 					StartCoroutine (muteHornAudio ());
 				}
 			}
@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour {
 			yield return new WaitForSeconds(.0089f);
 
 			HornAudioSorce.volume-=.1f;
-			lock1 = true;
+			hornReleased = true;
 
 			if(i==9){
 				HornAudioSorce.loop= false;
