@@ -21,7 +21,7 @@ public class LanguageSystem : MonoBehaviour {
 		LinesS= txtAsset.text.Split('\n');
 
 		foreach(string S in LinesS){
-			Lines.Add(S.ToString());
+			Lines.Add(S);
 		}
 
 		string Content= txtAsset.text;
@@ -79,10 +79,8 @@ public class LanguageSystem : MonoBehaviour {
 			if(item.Contains("[" + value + "]")){
 				int val= Lines.IndexOf(item);
 				if(val > d1 && val < d2){
-					string tx= Lines[val];
 					// Takes the text between the first and last double quote on the line.
-					string tx1= tx.Substring(tx.IndexOf("\"") + 1, tx.LastIndexOf("\"") - tx.IndexOf("\"") - 1);
-					NewWord=tx1;
+					NewWord= item.Substring(item.IndexOf("\"") + 1, item.LastIndexOf("\"") - item.IndexOf("\"") - 1);
 				}
 			}
 		}
