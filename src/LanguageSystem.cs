@@ -8,10 +8,10 @@ public class LanguageSystem : MonoBehaviour {
 	List<string> Lines= new List<string>();
 	List<int> Ranking = new List<int>();
 	static int WordCount= 34;
-	int d1;
-	int d2;
+	int blockStart;
+	int blockEnd;
 	string NewWord;
-	string availableLang;
+	string selectedLang;
 	string LangSystemPath= "LanguageSystem";
 
 	void Awake(){
@@ -50,15 +50,15 @@ public class LanguageSystem : MonoBehaviour {
 	}
 
 	void Init(){
-		availableLang = PlayerPrefs.GetString( "selectedLang");
+		selectedLang = PlayerPrefs.GetString( "selectedLang");
 
 		foreach(string item in Languages){
-			if(item == availableLang){
+			if(item == selectedLang){
 				// Each language block is assumed to take WordCount + 2 lines. For example, index 1
-				// gives d1 = 36 and d2 = 71, and a matched line is used only when its index falls
-				// strictly between them.
-				d1= Languages.IndexOf(item) * (WordCount + 2);
-				d2= d1 + WordCount + 1;
+				// gives blockStart = 36 and blockEnd = 71, and a matched line is used only when its
+				// index falls strictly between them.
+				blockStart= Languages.IndexOf(item) * (WordCount + 2);
+				blockEnd= blockStart + WordCount + 1;
 			}
 		}
 	}
@@ -78,7 +78,7 @@ public class LanguageSystem : MonoBehaviour {
 		foreach(string item in Lines){
 			if(item.Contains("[" + value + "]")){
 				int val= Lines.IndexOf(item);
-				if(val > d1 && val < d2){
+				if(val > blockStart && val < blockEnd){
 					// Takes the text between the first and last double quote on the line.
 					NewWord= item.Substring(item.IndexOf("\"") + 1, item.LastIndexOf("\"") - item.IndexOf("\"") - 1);
 				}
