@@ -194,7 +194,7 @@ public class MainMenuManager : MonoBehaviour
     /// </summary>
     public void MissionsButton()
     {
-        StartCoroutine(CloseWindow("Open", Missions.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Open", Missions.GetComponent<CanvasGroup>()));
         GameObject.Find("ADS").GetComponent<ADSManager>().HideBanner();
     }
 
@@ -204,7 +204,7 @@ public class MainMenuManager : MonoBehaviour
     public void MissionsBackButton()
     {
         GameObject.Find("ADS").GetComponent<ADSManager>().ShowBanner();
-        StartCoroutine(CloseWindow("Close", Missions.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Close", Missions.GetComponent<CanvasGroup>()));
     }
 
     /// <summary>
@@ -233,7 +233,7 @@ public class MainMenuManager : MonoBehaviour
     /// </summary>
     public void SettingsBackButton()
     {
-        StartCoroutine(CloseWindow("Close", Settings.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Close", Settings.GetComponent<CanvasGroup>()));
     }
 
     //---- End Shared Methodes --- ///
@@ -246,8 +246,8 @@ public class MainMenuManager : MonoBehaviour
     /// </summary>
     public void GarageButton()
     {
-        StartCoroutine(CloseWindow("Close", Menu.GetComponent<CanvasGroup>()));
-        StartCoroutine(CloseWindow("Open", Garage.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Close", Menu.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Open", Garage.GetComponent<CanvasGroup>()));
         // TruckOrder starts at 0 so that the "Right" call below steps it to 1. That call shows
         // truck 1 and starts the move to CameraPositions[0]. A move still running is stopped
         // first, so that call is never ignored.
@@ -319,7 +319,7 @@ public class MainMenuManager : MonoBehaviour
 
     public void FreeMoneyBackButton()
     {
-        StartCoroutine(CloseWindow("Close", earnMoneyMenu.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Close", earnMoneyMenu.GetComponent<CanvasGroup>()));
     }
 
     public void LinkGit()
@@ -409,7 +409,7 @@ public class MainMenuManager : MonoBehaviour
 
     public void GarageFreeMoneyBackButton()
     {
-        StartCoroutine(CloseWindow("Close", GarageFreeMoneyMenu.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Close", GarageFreeMoneyMenu.GetComponent<CanvasGroup>()));
     }
 
     /// <summary>
@@ -420,8 +420,8 @@ public class MainMenuManager : MonoBehaviour
         // Leaving the garage creates a new bottom banner, while the menu fades in and the garage
         // fades out at the same time.
         GameObject.Find("ADS").GetComponent<ADSManager>().CreateBannerBottom();
-        StartCoroutine(CloseWindow("Open", Menu.GetComponent<CanvasGroup>()));
-        StartCoroutine(CloseWindow("Close", Garage.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Open", Menu.GetComponent<CanvasGroup>()));
+        StartCoroutine(FadeWindow("Close", Garage.GetComponent<CanvasGroup>()));
     }
 
 
@@ -877,7 +877,7 @@ public class MainMenuManager : MonoBehaviour
     /// Fades a panel over 20 steps of 0.05 alpha, so a full fade moves alpha by 1.0. "Close"
     /// deactivates the object once alpha reaches 0. Any other type value opens it.
     /// </summary>
-    private IEnumerator CloseWindow(string type, CanvasGroup canvasGroup)
+    private IEnumerator FadeWindow(string type, CanvasGroup canvasGroup)
     {
         if (type == "Close")
         {
