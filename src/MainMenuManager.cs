@@ -931,7 +931,7 @@ public class MainMenuManager : MonoBehaviour
 
         WWWForm form = new WWWForm();
         form.AddField("action", "LevelUpdate");
-        form.AddField("id", (PlayerPrefs.GetString("id")));
+        form.AddField("id", PlayerPrefs.GetString("id"));
         form.AddField("Level", LevelX);
         string url = "NetworkDataHandler";
         WWW www = new WWW(url, form);
