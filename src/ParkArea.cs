@@ -28,7 +28,7 @@ public class ParkArea : MonoBehaviour {
 	void Start () {
 		lock2 = true;
 		if (ADSManager.instance) {
-			ADSManager.instance.GetComponent<ADSManager> ().CreateInterstital ();
+			ADSManager.instance.CreateInterstital ();
 		}
 	}
 
@@ -69,7 +69,7 @@ public class ParkArea : MonoBehaviour {
 	void MissionCompleted () { // Bitiş İşlemleri 
 
 		if (ADSManager.instance) {
-			ADSManager.instance.GetComponent<ADSManager> ().ShowInterstital ();
+			ADSManager.instance.ShowInterstital ();
 		}
 
 		// Unlocks the next scene index; a level is saved as "Level" plus its scene index.
