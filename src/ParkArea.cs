@@ -113,8 +113,7 @@ public class ParkArea : MonoBehaviour {
 	/// </summary>
 	void ArrowAnimation () {
 		if (lock2 == true) {
-			Vector3 armPos = Arrow.transform.position;
-			if (armPos.y < 4f) {
+			if (Arrow.transform.position.y < 4f) {
 				Arrow.transform.position = new Vector3 (Arrow.transform.position.x, Mathf.Lerp (Arrow.transform.position.y, Arrow.transform.position.y + 5f, Time.deltaTime * 1.35f), Arrow.transform.position.z);
 			} else {
 				lock2 = false;
@@ -123,8 +122,7 @@ public class ParkArea : MonoBehaviour {
 		}
 
 		if (lock1 == true) {
-			Vector3 armPos = Arrow.transform.position;
-			if (armPos.y > -0.15f) {
+			if (Arrow.transform.position.y > -0.15f) {
 				Arrow.transform.position = new Vector3 (Arrow.transform.position.x, Mathf.Lerp (Arrow.transform.position.y, Arrow.transform.position.y - 5f, Time.deltaTime * 1.35f), Arrow.transform.position.z);
 			} else {
 				lock1 = false;
