@@ -17,16 +17,16 @@ public class ParkArea : MonoBehaviour {
 	public GameObject PlayersPanel; // Oyun içi Paneller 
 	public Text FinishStatus; // Çıkan Panelin Uyarı Yazısı
 	LanguageSystem languageSystem; // Dili Programala
-	bool lock1;
-	bool lock2;
-	bool lock3;
+	bool arrowFalling;
+	bool arrowRising;
+	bool missionDone;
 
 	void Awake () {
 		languageSystem = gameObject.GetComponent<LanguageSystem> ();
 	}
 
 	void Start () {
-		lock2 = true;
+		arrowRising = true;
 		if (ADSManager.instance) {
 			ADSManager.instance.CreateInterstital ();
 		}
@@ -54,14 +54,14 @@ public class ParkArea : MonoBehaviour {
 	}
 
 	void DetectTrailer () {
-		// lock3 ensures the finish steps and the payout run once.
-		if (lock3 == false) {
+		// missionDone ensures the finish steps and the payout run once.
+		if (missionDone == false) {
 			// All four markers must report detection at the same moment; the array needs at least
 			// four entries.
 			if (Triggers [0].isDetect == true && Triggers [1].isDetect == true && Triggers [2].isDetect == true && Triggers [3].isDetect == true) {
 				isFinish = true;
 				MissionCompleted ();
-				lock3 = true;
+				missionDone = true;
 			}
 		}
 	}
@@ -108,25 +108,24 @@ public class ParkArea : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves the arrow up until y reaches 4, then down until below -0.15, using lock2 and lock1 as
-	/// the direction.
+	/// Moves the arrow up until y reaches 4, then down until below -0.15, and again.
 	/// </summary>
 	void ArrowAnimation () {
-		if (lock2 == true) {
+		if (arrowRising == true) {
 			if (Arrow.transform.position.y < 4f) {
 				Arrow.transform.position = new Vector3 (Arrow.transform.position.x, Mathf.Lerp (Arrow.transform.position.y, Arrow.transform.position.y + 5f, Time.deltaTime * 1.35f), Arrow.transform.position.z);
 			} else {
-				lock2 = false;
-				lock1 = true;
+				arrowRising = false;
+				arrowFalling = true;
 			}
 		}
 
-		if (lock1 == true) {
+		if (arrowFalling == true) {
 			if (Arrow.transform.position.y > -0.15f) {
 				Arrow.transform.position = new Vector3 (Arrow.transform.position.x, Mathf.Lerp (Arrow.transform.position.y, Arrow.transform.position.y - 5f, Time.deltaTime * 1.35f), Arrow.transform.position.z);
 			} else {
-				lock1 = false;
-				lock2 = true;
+				arrowFalling = false;
+				arrowRising = true;
 			}
 		}
 	}
