@@ -27,9 +27,7 @@ public class Path : MonoBehaviour {
 		}
 		if (DrawAndRefreshList) {
 
-			// Returns this object's own transform, so the loop walks its direct children.
-			Transform points = gameObject.GetComponentInChildren<Transform> ();
-			foreach (Transform child in points) {
+			foreach (Transform child in transform) {
 				Gizmos.color = Color.red;
 				Gizmos.DrawSphere (child.position, 0.5f);
 				Gizmos.color = Color.yellow;
