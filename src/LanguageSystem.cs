@@ -6,7 +6,7 @@ public class LanguageSystem : MonoBehaviour {
 	private string[] LinesS;
 	List<string> Languages= new List<string>();
 	List<string> Lines= new List<string>();
-	List<int> Ranking = new List<int>();
+	List<int> TagLines = new List<int>();
 	static int WordCount= 34;
 	int blockStart;
 	int blockEnd;
@@ -40,7 +40,7 @@ public class LanguageSystem : MonoBehaviour {
 		for(int i=0; i< Languages.Count; i++){
 			foreach(string item in Lines){
 				if(item.Contains("<" + Languages[i] + ">")){
-					Ranking.Add(Lines.IndexOf(item));
+					TagLines.Add(Lines.IndexOf(item));
 				}
 			}
 
